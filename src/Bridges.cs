@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Bridges : MonoBehaviour
+{
+	void Start ()
+	{
+		
+	}
+		
+	void Update ()
+	{
+		
+	}
+}
