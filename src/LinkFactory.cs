@@ -14,7 +14,7 @@ public class LinkFactory : MonoBehaviour
 		{
 			Link.LinkObject newLink = _CreateNewLink(thisRigidJoint, thisNode);
 
-			links.Add(newLink);
+			if(!links.Contains(newLink)) links.Add(newLink);
 		}
 
 		public List<Link.LinkObject> GetLinks()

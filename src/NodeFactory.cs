@@ -221,6 +221,7 @@ public class NodeFactory : MonoBehaviour
 
 	public void Restart()
 	{
+		_DeleteNodeOrLink (null);
 		links.RemoveAllLinks();
 		
 		_RemoveAllNodes();
