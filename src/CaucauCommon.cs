@@ -3,8 +3,6 @@ using UnityEngine;
 
 public static class CaucauCommon
 {
-	const float maxLinkLength = 15;
-	
 	public static void ChangeSpriteLocation(float x, float y, Transform transform)
 	{
 		Vector3 newPosition = new Vector3 (x, y, 0);
@@ -55,7 +53,7 @@ public static class CaucauCommon
 			+ (float)Math.Pow((positions[0].y - positions[positions.Length-1].y),2)
 			);
 		
-		bool tooFar = distance > maxLinkLength;
+		bool tooFar = distance > CauCauConfiguration.maxLinkLength;
 		
 		return tooFar;
 	}

@@ -122,9 +122,6 @@ using UnityEngine;
 
 		public class LinkObject 
 		{
-			const float forceLimit = 1000;
-			const float lineWidth = 1;
-			
 			public DistanceJoint2D joint;
 			public bool isFixed;
 			public GameObject lineGameObject;
@@ -205,7 +202,7 @@ using UnityEngine;
 			public void PaintLink(float force)
 			{
 				LineRenderer thisLineRenderer = lineGameObject.GetComponent<LineRenderer> ();
-				float deltaRGB = 1 - Mathf.Min (1,Mathf.Abs (force) / forceLimit);
+				float deltaRGB = 1 - Mathf.Min (1,Mathf.Abs (force) / CauCauConfiguration.maxForce);
 
 				Color paintColor;
 
