@@ -9,6 +9,6 @@ public static class CauCauConfiguration
 	public const float uiX = 25;
 	public const float uiY = 4;
 	
-	public static Color selectedColor = new Vector4(1f, 0.92f, 0.016f, 1f);
-	public static Color originalColor = new Vector4(1f, 1f, 1f, 1f);
+	public static Color selectedColor = Color.yellow;
+	public static Color originalColor = Color.white;
 }

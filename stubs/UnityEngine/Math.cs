@@ -37,22 +37,6 @@ public struct Vector3
 	}
 }
 
-public struct Vector4
-{
-	public float x;
-	public float y;
-	public float z;
-	public float w;
-
-	public Vector4(float x, float y, float z, float w)
-	{
-		this.x = x;
-		this.y = y;
-		this.z = z;
-		this.w = w;
-	}
-}
-
 public struct Color
 {
 	public float r;
@@ -69,11 +53,7 @@ public struct Color
 	}
 
 	public static Color white => new Color(1, 1, 1, 1);
-
-	public static implicit operator Color(Vector4 v)
-	{
-		return new Color(v.x, v.y, v.z, v.w);
-	}
+	public static Color yellow => new Color(1, 0.92f, 0.016f, 1);
 
 	public override string ToString()
 	{
