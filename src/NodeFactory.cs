@@ -13,10 +13,10 @@ public class NodeFactory : MonoBehaviour
 	private GameObject firstNodeSelected = null;
 	private DistanceJoint2D firstNodeJoint = null; 
 
-	private List<UnityEngine.Object> nodes = new List<UnityEngine.Object>();
+	private List<GameObject> nodes = new List<GameObject>();
 	private LinkFactory.Links links = new LinkFactory.Links();
 
-	private List<UnityEngine.Object> baseNodes = new List<UnityEngine.Object>();
+	private List<GameObject> baseNodes = new List<GameObject>();
 
 	private void Start()
 	{
@@ -53,9 +53,8 @@ public class NodeFactory : MonoBehaviour
 
 	public GameObject CheckTouchingNode()
 	{
-		foreach( UnityEngine.Object nodeObject in nodes )
+		foreach( GameObject node in nodes )
 		{
-			GameObject node = (GameObject) nodeObject;
 			NodeBehaviour nodeBehaviour = node.GetComponent<NodeBehaviour> ();
 			
 			if(nodeBehaviour.isTouchingThisNode)
@@ -191,7 +190,7 @@ public class NodeFactory : MonoBehaviour
 
 	private GameObject _CopyNode(Vector3 location)
 	{
-		GameObject newNode = Instantiate (node, location, Quaternion.identity) as GameObject;
+		GameObject newNode = Instantiate (node, location, Quaternion.identity);
 		
 		newNode.SetActive (true);
 		
@@ -233,7 +232,7 @@ public class NodeFactory : MonoBehaviour
 		List<GameObject> deletedNodes = new List<GameObject> ();
 		
 		foreach (var node in nodes) {
-			deletedNodes.Add((GameObject) node);
+			deletedNodes.Add(node);
 		}
 		
 		foreach (GameObject node in deletedNodes) {
@@ -245,9 +244,8 @@ public class NodeFactory : MonoBehaviour
 	public List<Link.LinkObject> ProduceBridge()
 	{
 		
-		foreach (UnityEngine.Object nodeObject in nodes) 
+		foreach (GameObject node in nodes) 
 		{
-			GameObject node = (GameObject) nodeObject;
 			if(!baseNodes.Contains (node))
 			{
 				Rigidbody2D rigidbody = node.GetComponent<Rigidbody2D>();

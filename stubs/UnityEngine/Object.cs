@@ -46,9 +46,9 @@ public class Object
 		}
 	}
 
-	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+	public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 	{
-		return ((GameObject)original)._Clone(position);
+		return (T)(Object)(original as GameObject)._Clone(position);
 	}
 
 	public static implicit operator bool(Object obj)
