@@ -71,17 +71,17 @@ public class NodeFactory : MonoBehaviour
 		
 		if (!CaucauCommon.IsTouchingGUI (cursorPosition)) 
 		{
-			bool firstNode;
+			bool isWithinReach;
 			
 			if (firstNodeSelected == null) 
 			{
-				firstNode = true;
+				isWithinReach = true;
 			} else {
 				Vector3[] positions = { cursorPosition, firstNodeSelected.transform.position };
-				firstNode = !CaucauCommon.IsTooFar(positions);
+				isWithinReach = !CaucauCommon.IsTooFar(positions);
 			}
 			
-			if(firstNode)
+			if(isWithinReach)
 			{
 				
 				GameObject newNode = CheckTouchingNode();
@@ -118,7 +118,7 @@ public class NodeFactory : MonoBehaviour
 			firstNodeSelected = null;
 		}
 		
-		_RemoveSelectedNode();
+		_UnpaintAllNodes();
 	}
 	
 	private void _PressRightClick()
@@ -129,7 +129,7 @@ public class NodeFactory : MonoBehaviour
 		_DeleteNodeOrLink (touchedNode);
 	}
 
-	private void _RemoveSelectedNode()
+	private void _UnpaintAllNodes()
 	{
 		foreach(GameObject node in nodes.Concat(baseNodes))
 		{
@@ -261,7 +261,7 @@ public class NodeFactory : MonoBehaviour
 		
 	}
 
-	private GameObject _isExistingNode(List<float> nodeLocation)
+	private GameObject _FindExistingNode(List<float> nodeLocation)
 	{
 		foreach(GameObject node in nodes)
 		{
@@ -288,7 +288,7 @@ public class NodeFactory : MonoBehaviour
 				throw new System.ApplicationException("Error loading bridge. Node has more than two coordinates");
 			}
 
-			GameObject existingNode = _isExistingNode(node);
+			GameObject existingNode = _FindExistingNode(node);
 			
 			if(existingNode != null)
 			{
