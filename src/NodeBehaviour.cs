@@ -4,7 +4,7 @@ using UnityEngine;
 public class NodeBehaviour : MonoBehaviour 
 {
 	private float originalScale;
-	private float localScale;
+	private float selectedScale;
 	private Color thisNodeColor;
 
 	private float scaleNodeOnSelect = CauCauConfiguration.scaleNodeOnSelect;
@@ -18,7 +18,7 @@ public class NodeBehaviour : MonoBehaviour
 	private void OnMouseEnter()
 	{
 		isTouchingThisNode = true;
-		gameObject.transform.localScale = new Vector3 (localScale, localScale, 1);
+		gameObject.transform.localScale = new Vector3 (selectedScale, selectedScale, 1);
 	}
 
 	private void OnMouseExit()
@@ -35,7 +35,7 @@ public class NodeBehaviour : MonoBehaviour
 
 		isTouchingThisNode = false;
 
-		localScale = originalScale * scaleNodeOnSelect ;
+		selectedScale = originalScale * scaleNodeOnSelect ;
 		thisNodeColor = originalColor;
 	}
 
