@@ -58,7 +58,7 @@ using UnityEngine;
 				return firstNodeTransform.position.y < lastNodeTransform.position.y;
 			}
 
-			private float _IsCompression(string dominantVector)
+			private float _GetCompressionOrTraction(string dominantVector)
 			{
 				if(dominantVector == "x")
 				{
@@ -113,7 +113,7 @@ using UnityEngine;
 				float xForceProj = _CalculateXForceProj(alphaAngle);
 				float yForceProj = _CalculateYForceProj(alphaAngle);
 				string dominantVector = _GetDominantVector(xForceProj, yForceProj);
-				float compressionOrTraction = _IsCompression(dominantVector);
+				float compressionOrTraction = _GetCompressionOrTraction(dominantVector);
 				float totalForce = Mathf.Abs(xForceProj + yForceProj) * compressionOrTraction;
 				
 				return totalForce;
